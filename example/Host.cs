@@ -90,6 +90,7 @@ public static class Host
     /// <summary>Clicking anything but the focused input field deselects it, as the EventSystem does.</summary>
     static void Deselect()
     {
+        Engine.RunStarts();
         TMP_InputField f = focused;
         focused = null;
         f?.onDeselect.Invoke(f.text);
@@ -98,12 +99,9 @@ public static class Host
     static void Type(string field, string text)
     {
         TMP_InputField f = Target(field).GetComponent<TMP_InputField>() ?? throw new HostError(field + " is no input field");
-        if (f != focused)
-        {
-            Deselect();
-            focused = f;
-            f.onSelect.Invoke(f.text);
-        }
+        if (f != focused) Deselect();
+        focused = f;
+        f.onSelect.Invoke(f.text);
         f.text = text;
         Engine.Frame();
     }

@@ -551,7 +551,7 @@ public class drawCard : MonoBehaviour
 
         if (cardName == "Adopt Religion")
         {
-            if (tileMan.faithNames.Count > 2)
+            if (tileMan.faithNames.Count >= 2)
             {
                 isUniting = true;
                 cardText.text = "ADOPT RELIGION";

@@ -221,13 +221,22 @@ namespace UnityEngine
             }
         }
 
-        public static void Frame()
+        static List<MonoBehaviour> Live() => SceneObjects(true).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+
+        /// <summary>Start on each active, enabled behaviour that has not started; the host runs it before
+        /// it delivers a UI event, as Unity's event system acts after the frame's Start calls.</summary>
+        public static void RunStarts()
         {
-            List<MonoBehaviour> live = SceneObjects(true).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
-            foreach (MonoBehaviour b in live)
+            foreach (MonoBehaviour b in Live())
             {
                 if (!b.started && Runs(b)) { b.started = true; Call(b, "Start"); }
             }
+        }
+
+        public static void Frame()
+        {
+            RunStarts();
+            List<MonoBehaviour> live = Live();
             foreach (MonoBehaviour b in live)
             {
                 if (Runs(b)) Call(b, "Update");

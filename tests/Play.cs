@@ -19,6 +19,7 @@ public abstract class Play
         Application.quitRequested = false;
         GameManager.loadedGameData = null;
         Engine.lastException = null;
+        Console.SetOut(screen);
         Host.Out = screen;
         Host.Start();
     }
@@ -36,8 +37,18 @@ public abstract class Play
     protected static mouseBrush Brush => Find<mouseBrush>();
     protected static drawCard Card => Find<drawCard>();
     protected static TileData Tile(int x, int y) => Map.tileDataDict[new Vector3Int(x, y, 0)];
-    protected static string Text(string name) =>
-        Engine.SceneObjects(true).First(g => g.name == name).GetComponent<TMP_Text>().text;
+    /// <summary>The text an active object shows, the first one below the parent, if one is named.</summary>
+    protected static string Text(string name, string parent = null)
+    {
+        GameObject g = Engine.SceneObjects(true).First(o => o.name == name && (parent == null || Under(o, parent)));
+        return g.GetComponent<TMP_Text>()?.text ?? g.GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    static bool Under(GameObject g, string parent)
+    {
+        for (Transform t = g.transform.parent; t != null; t = t.parent) if (t.name == parent) return true;
+        return false;
+    }
 
     /// <summary>New Game on a map, weights confirmed with the given draw amount.</summary>
     protected void NewGame(string map = "loadMedi", int power = 300) => Do($@"call MainMenu newGame
@@ -53,4 +64,18 @@ public abstract class Play
         click 0 {x} {y}
         call Brush clearBrush
         wait 1");
+
+    /// <summary>Leaves only this card in the deck, through the escape menu's weights.</summary>
+    protected void Only(string card)
+    {
+        string[] sliders = { "LargeExpand", "MediumExpand", "SmallExpand", "Split", "SmallSplit", "Union", "NewNation", "NewLeader", "BuildCastle", "FoundReligion", "AdoptReligion" };
+        Do("key Escape\ncall ExitMenu Weights\n" + string.Join("\n", sliders.Select(s => $"slider {s} {(s == card ? 5 : 0)}")) + "\ncall WeightsMenu confirmWeights");
+    }
+
+    /// <summary>Selects the nation at (x, y) and draws the only card left in the deck.</summary>
+    protected void Deal(string card, int x, int y)
+    {
+        Only(card);
+        Do($"click 1 {x} {y}\nkey Space");
+    }
 }

@@ -20,7 +20,7 @@ using UnityEngine.UI;
 public static class Host
 {
     public const int MapWidth = 64, MapHeight = 40;
-    public static readonly string[] Maps = { "Mediterranean", "British Isles", "Caribbean", "Asia", "Middle East", "Central Europe", "Appalachia" };
+    static readonly string[] Maps = { "Mediterranean", "British Isles", "Caribbean", "Asia", "Middle East", "Central Europe", "Appalachia" };
     public static TextWriter Out = Console.Out;
     static TMP_InputField focused;
 

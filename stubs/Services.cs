@@ -9,7 +9,7 @@ using System.Text.Json.Serialization;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Space, Return, Escape, Alpha1, Alpha2, Alpha3, Equals, Minus, UpArrow, DownArrow, LeftArrow, RightArrow, W, A, S, D }
+    public enum KeyCode { Space, Return, Escape, Alpha1, Alpha2, Alpha3, Equals, Minus, UpArrow, DownArrow, LeftArrow, RightArrow, W, A, S, D }
 
     /// <summary>This frame's input; the host sets the public state and the frame loop clears it.</summary>
     public static class Input
@@ -81,7 +81,7 @@ namespace UnityEngine
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
     }
 
-    public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
     public static class Application
     {
@@ -138,11 +138,10 @@ namespace UnityEngine
         readonly Color[] pixels;
         public Texture2D(int width, int height) { this.width = width; this.height = height; pixels = new Color[width * height]; }
         public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
-        public Color GetPixel(int x, int y) => pixels[y * width + x];
         public void Apply() { }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay, WorldSpace }
 
     public class Canvas : Behaviour
     {

@@ -77,11 +77,12 @@ public static class Host
     static int Int(string s) => int.Parse(s, CultureInfo.InvariantCulture);
     static float Float(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    /// <summary>An active object by its name, or else by the text it shows.</summary>
+    /// <summary>An active object by its name, or else by the text it shows, or a fort marker by its city name.</summary>
     static GameObject Target(string name)
     {
         List<GameObject> live = Engine.SceneObjects(true).ToList();
         return live.FirstOrDefault(g => g.name == name) ?? live.FirstOrDefault(g => Shown(g) == name)
+            ?? live.FirstOrDefault(g => g.GetComponent<cityName>()?.nameText.text == name)
             ?? throw new HostError("no active object " + name);
     }
 

@@ -26,6 +26,7 @@ public class GameSaveData
     // Other misc saved data
     public List<CardSaveData> cards = new List<CardSaveData>();
     public int selectedNation;
+    public int selectedFaith;
     public int selectedOrigin;
     public int pickedLeader;
     public List<FortSaveData> forts = new List<FortSaveData>();

@@ -337,6 +337,7 @@ public class TilemapManager : MonoBehaviour
         brush.normalPower = loadedData.normalPower;
         weights.drawSlider.value = brush.normalPower;
         brush.selectedNation = loadedData.selectedNation;
+        brush.selectedFaith = loadedData.selectedFaith;
         brush.selectedOrigin = loadedData.selectedOrigin;
         brush.pickedLeader = loadedData.pickedLeader;
         brush.splitNation = loadedData.splitNation;

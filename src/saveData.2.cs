@@ -108,6 +108,7 @@ public class saveData : MonoBehaviour
         data.maxPower = brush.maxPower;
         data.normalPower = brush.normalPower;
         data.selectedNation = brush.selectedNation;
+        data.selectedFaith = brush.selectedFaith;
         data.selectedOrigin = brush.selectedOrigin;
         data.pickedLeader = brush.pickedLeader;
         data.splitNation = brush.splitNation;

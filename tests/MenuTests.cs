@@ -92,6 +92,12 @@ public class MenuTests : Play
         Assert.Equal(3, Card.turnCount);
         Assert.Equal("ADOPT RELIGION", Text("CardText"));
         Assert.True(Card.isUniting && Brush.faithButton.activeSelf);
+
+        // Saved mid-turn, the rest of the turn is painted in the nation's faith.
+        Do("key Escape\nclick 0 5 5\nbutton Adopt");
+        Deal("LargeExpand", 5, 5);
+        Do("click 0 6 5\nkey Escape\ncall ExitMenu Save\ntype SaveName two\nkey Return\ncall SaveMenu MainMenu\ncall MainMenu loadGames\nbutton two\nkey Escape\nclick 0 5 8");
+        Assert.True(Tile(5, 8).kingdomIndex == 1 && Tile(5, 8).faithIndex == 1);
     }
 
     [Fact]

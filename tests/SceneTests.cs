@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -78,14 +79,18 @@ public class SceneTests : Play
     {
         NewGame();
         Found("Rome", 0, 5, 5);
+        Deal("SmallExpand", 5, 5);
+        Do("click 0 6 5\ncall Brush clearBrush\nwait 1");
         Deal("BuildCastle", 5, 5);
-        Do("click 0 5 5\ntype CityName Roma\ncall Map NameCity\ncall Roma ShowName");
-        Assert.False(Shows("NameTag"));
-        Do("call Fort(Clone) ShowName\ncall Roma Rename");
+        Do("click 0 5 5\ntype CityName Roma\ncall Map NameCity\nclick 1 5 5\nkey Space\nclick 0 6 5\ntype CityName Ostia\ncall Map NameCity");
+        string[] Tags() => Engine.SceneObjects(true).Where(g => g.name == "NameTag").Select(g => g.GetComponent<TMP_Text>().text).ToArray();
+        Do("call Ostia ShowName");
+        Assert.Equal(new[] { "Roma" }, Tags());
+        Do("call Ostia ShowName\ncall Ostia Rename");
         Assert.False(Map.esc.enabled);
-        Do("type RenameInput Roma Nova\ncall Map ReNameCity");
-        Assert.Equal("Roma Nova", Text("NameTag"));
-        Assert.Equal("Roma Nova", Map.forts[0].name);
+        Do("type RenameInput Portus\ncall Map ReNameCity");
+        Assert.Equal(new[] { "Roma", "Portus" }, Tags());
+        Assert.Equal(new[] { "Roma", "Portus" }, Map.forts.Select(f => f.name));
         Assert.True(Map.esc.enabled);
     }
 

@@ -712,7 +712,7 @@ public class TilemapManager : MonoBehaviour
 
         esc.enabled = true;
         card.isBuilt = true;
-        brush.currCoroutine = StartCoroutine(brush.inspectNation());
+        brush.currCoroutine = brush.StartCoroutine(brush.inspectNation());
     }
 
     /// <summary>

@@ -116,7 +116,7 @@ public class cardWeights : MonoBehaviour
         brush.normalPower = drawAmount;
         if(addBarons == true){
             foreach(string baron in baronNames){
-            card.leaderName.Add(baron);
+            if(!card.leaderName.Contains(baron)) card.leaderName.Add(baron);
             }
         }
         if(addBarons == false){

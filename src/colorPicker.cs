@@ -96,5 +96,6 @@ public class colorPicker : MonoBehaviour
         float val;
         Color.RGBToHSV(currColor,out hue, out sat, out val);
         hueSlider.value = hue;
+        SetSV(sat, val);
     }
 }

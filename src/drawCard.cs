@@ -303,7 +303,7 @@ public class drawCard : MonoBehaviour
         brush.selectedNation = 0;
         nextTurn = true;
         isCreated = true;
-        brush.currCoroutine = StartCoroutine(brush.inspectNation());
+        brush.currCoroutine = brush.StartCoroutine(brush.inspectNation());
 
     }
   
@@ -481,7 +481,7 @@ public class drawCard : MonoBehaviour
         {
             if (tileMan.kingdomNames.Count > 2)
             {
-                brush.currCoroutine = StartCoroutine(brush.inspectNation());
+                brush.currCoroutine = brush.StartCoroutine(brush.inspectNation());
                 if(hasUnited == false)
                 {
                     brush.uniteButton.SetActive(true);
@@ -517,14 +517,14 @@ public class drawCard : MonoBehaviour
             if (isBuilt == true)
             {
                 nextTurn = true;
-                brush.currCoroutine = StartCoroutine(brush.inspectNation());
+                brush.currCoroutine = brush.StartCoroutine(brush.inspectNation());
             }
 
             if (isBuilt == false)
             {
                 cardText.text = "BUILD CASTLE";
                 nextTurn = false;
-                brush.currCoroutine = StartCoroutine(brush.foundCity());
+                brush.currCoroutine = brush.StartCoroutine(brush.foundCity());
             }
            
         }
@@ -555,7 +555,7 @@ public class drawCard : MonoBehaviour
             {
                 isUniting = true;
                 cardText.text = "ADOPT RELIGION";
-                brush.currCoroutine = StartCoroutine(brush.inspectNation());
+                brush.currCoroutine = brush.StartCoroutine(brush.inspectNation());
                 if (hasUnited == false)
                 {
                     brush.selectButton.SetActive(false);
@@ -574,7 +574,7 @@ public class drawCard : MonoBehaviour
             {
                 if (isCreated == false)
                 {
-                    inputName.text = null;
+                    faithName.text = null;
                     isCreated = false;
                     cardText.text = "FOUND RELIGION";
                     nextTurn = false;
@@ -610,7 +610,7 @@ public class drawCard : MonoBehaviour
         {
             sum += o.weight;
 
-            if(randomWeight < sum)
+            if(randomWeight <= sum && o.weight > 0)
             {
                 return o;
             }
@@ -719,7 +719,7 @@ public class drawCard : MonoBehaviour
                 {
                     isUniting = true;
                     cardText.text = "UNION";
-                    brush.currCoroutine = StartCoroutine(brush.inspectNation());
+                    brush.currCoroutine = brush.StartCoroutine(brush.inspectNation());
                     brush.selectButton.SetActive(false);
                     brush.uniteButton.SetActive(true);
             }
@@ -742,14 +742,14 @@ public class drawCard : MonoBehaviour
                 tileMan.terrainTraits[brush.pickedLeader] = terrainTrait[UnityEngine.Random.Range(0, terrainTrait.Count)];
 
                 brush.selectedNation = 0;
-                brush.currCoroutine = StartCoroutine(brush.inspectNation());
+                brush.currCoroutine = brush.StartCoroutine(brush.inspectNation());
             }
 
             if (pick.cardName == "Build Castle")
             {
                 cardText.text = "BUILD CASTLE";
                 nextTurn = false;
-                brush.currCoroutine = StartCoroutine(brush.foundCity());
+                brush.currCoroutine = brush.StartCoroutine(brush.foundCity());
 
             }
 
@@ -770,7 +770,7 @@ public class drawCard : MonoBehaviour
                 {
                     isUniting = true;
                     cardText.text = "ADOPT RELIGION";
-                    brush.currCoroutine = StartCoroutine(brush.inspectNation());
+                    brush.currCoroutine = brush.StartCoroutine(brush.inspectNation());
                     brush.selectButton.SetActive(false);
                     brush.faithButton.SetActive(true);
                 }

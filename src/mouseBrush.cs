@@ -449,7 +449,7 @@ while (true)
 
         if (isEditingLeader)
         {
-            editLeaderInput.text = tileMan.leaderNames[pickedNation];
+            editLeaderInput.text = tileMan.leaderNames[pickedLeader];
             inspectorLeader.gameObject.SetActive(false);
             editLeaderInput.gameObject.SetActive(true);
         }
@@ -457,8 +457,8 @@ while (true)
         {
             inspectorLeader.gameObject.SetActive(true);
             editLeaderInput.gameObject.SetActive(false);
-            tileMan.leaderNames[pickedNation] = editLeaderInput.text;
-            inspectorLeader.text = "Leader: " + tileMan.leaderNames[pickedNation];
+            tileMan.leaderNames[pickedLeader] = editLeaderInput.text;
+            inspectorLeader.text = "Leader: " + tileMan.leaderNames[pickedLeader];
             editLeaderInput.text = null;
         }
     }
@@ -491,9 +491,9 @@ while (true)
             editNameInput.gameObject.SetActive(false);
     }
     public void editLeaderNameInput(){
-        tileMan.leaderNames[pickedNation] = editLeaderInput.text;
+        tileMan.leaderNames[pickedLeader] = editLeaderInput.text;
             editLeaderInput.text = null;
-            inspectorLeader.text = "Leader: " + tileMan.leaderNames[pickedNation];
+            inspectorLeader.text = "Leader: " + tileMan.leaderNames[pickedLeader];
             isEditingLeader = false;
             inspectorLeader.gameObject.SetActive(true);
             editLeaderInput.gameObject.SetActive(false);

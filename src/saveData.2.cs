@@ -97,7 +97,7 @@ public class saveData : MonoBehaviour
     {
         // The leading slash is needed because the name is joined to persistentDataPath by plain
         // string concatenation.
-        fileName = "/" + saveName.text;
+        fileName = "/" + Path.GetFileName(saveName.text);
 
         GameSaveData data = new GameSaveData();
         data.map = SceneManager.GetActiveScene().name;

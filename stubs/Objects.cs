@@ -168,9 +168,10 @@ namespace UnityEngine
             return c;
         }
 
+        /// <summary>Stops the routine only if it runs on this behaviour, as Unity does.</summary>
         public void StopCoroutine(Coroutine routine)
         {
-            if (routine != null) routine.stopped = true;
+            if (routine != null && routine.owner == this) routine.stopped = true;
         }
 
         public static void print(object message) => Debug.Log(message);

@@ -11,6 +11,8 @@ using Xunit;
 public abstract class Play
 {
     protected readonly StringWriter screen = new StringWriter();
+    /// <summary>What the scripts print.</summary>
+    protected readonly StringWriter log = new StringWriter();
 
     protected Play()
     {
@@ -20,6 +22,7 @@ public abstract class Play
         GameManager.loadedGameData = null;
         Engine.lastException = null;
         Console.SetOut(screen);
+        Console.SetError(log);
         Host.Out = screen;
         Host.Start();
     }

@@ -82,7 +82,11 @@ public class SceneTests : Play
         Deal("SmallExpand", 5, 5);
         Do("click 0 6 5\ncall Brush clearBrush\nwait 1");
         Deal("BuildCastle", 5, 5);
-        Do("click 0 5 5\ntype CityName Roma\ncall Map NameCity\nclick 1 5 5\nkey Space\nclick 0 6 5\ntype CityName Ostia\ncall Map NameCity");
+        Do("click 0 5 5\ntype CityName Roma\ncall Map NameCity\nclick 1 5 5\nkey Space\nclick 0 6 5");
+        int logged = log.ToString().Length;
+        Do("wait 2");
+        Assert.DoesNotContain("SELECTING", log.ToString().Substring(logged));
+        Do("type CityName Ostia\ncall Map NameCity");
         string[] Tags() => Engine.SceneObjects(true).Where(g => g.name == "NameTag").Select(g => g.GetComponent<TMP_Text>().text).ToArray();
         Do("call Ostia ShowName");
         Assert.Equal(new[] { "Roma" }, Tags());

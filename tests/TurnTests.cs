@@ -37,6 +37,9 @@ public class TurnTests : Play
         Assert.True(expected == Map.kingdomColors[1]);
         Assert.True(expected == Map.tilemap.GetColor(new Vector3Int(5, 5, 0)));
         Assert.True(Color.black != expected);
+        Color loaded = Color.HSVToRGB(0.6f, 0.5f, 0.7f);
+        Card.colPic.getColor(loaded);
+        Assert.True(loaded == Card.colPic.currColor);
     }
 
     [Fact]
@@ -146,7 +149,8 @@ public class TurnTests : Play
         Deal("BuildCastle", 5, 5);
         Do("click 0 30 30");
         Assert.Empty(Map.fortLocations);
-        Do("click 0 5 5");
+        Do("click 0 5 5\nclick 0 30 30");
+        Assert.Single(Map.fortLocations);
         Assert.False(Map.esc.enabled);
         Do("type CityName Roma\ncall Map NameCity");
         Assert.Equal("Roma", Text("NameTag", "Markers"));

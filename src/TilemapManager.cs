@@ -277,21 +277,21 @@ public class TilemapManager : MonoBehaviour
         // Markers are placed at the saved world positions and appended to the existing forts list.
         foreach(var fortData in loadedData.forts)
         {
-            Forts med = new Forts
+            Forts fort = new Forts
             {
                 location = fortData.location,
                 name = fortData.name
             };
 
-            forts.Add(med);
+            forts.Add(fort);
 
-            GameObject newCity = Instantiate(city, med.location, Quaternion.identity);
+            GameObject newCity = Instantiate(city, fort.location, Quaternion.identity);
             newCity.transform.SetParent(markers.transform, true);
-            newCity.GetComponent<cityName>().worldPos = med.location;
+            newCity.GetComponent<cityName>().worldPos = fort.location;
             newCity.GetComponent<cityName>().tileMan = gameObject.GetComponent<TilemapManager>();
             newCity.GetComponent<cityName>().renameObject = renameObject;
 
-            newCity.transform.Find("Background").Find("NameTag").gameObject.GetComponent<TextMeshProUGUI>().text = med.name;
+            newCity.transform.Find("Background").Find("NameTag").gameObject.GetComponent<TextMeshProUGUI>().text = fort.name;
 
         }
 
@@ -670,8 +670,8 @@ public class TilemapManager : MonoBehaviour
         // The fort is listed before the recompute so that its own cover is included.
         fortLocations.Add(tilePosition);
 
-        GameObject actualTag = newCity.transform.Find("Background").gameObject.transform.Find("NameTag").gameObject;
-        newName = actualTag.gameObject.GetComponent<TextMeshProUGUI>();
+        GameObject nameTag = newCity.transform.Find("Background").Find("NameTag").gameObject;
+        newName = nameTag.GetComponent<TextMeshProUGUI>();
 
         // Every fort is recomputed, not only the new one. A recompute clears that fort's old
         // tiles, which may also lie in another fort's circle, so the final cover follows list

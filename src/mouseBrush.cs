@@ -524,13 +524,12 @@ while (true)
             
 
             
-                Vector3Int tilePos = new Vector3Int(cursorPos.x, cursorPos.y, cursorPos.z);
                 TileData tileData;
 
-                if ( tilemap.HasTile(tilePos) && tileMan.tileDataDict.TryGetValue(tilePos, out tileData) && 
+                if ( tilemap.HasTile(cursorPos) && tileMan.tileDataDict.TryGetValue(cursorPos, out tileData) && 
                 selectedNation == tileData.kingdomIndex)
                 {
-                    tileMan.BuildFortress(tilePos);
+                    tileMan.BuildFortress(cursorPos);
 
                 }
             

@@ -121,12 +121,12 @@ public class saveData : MonoBehaviour
 
         for (int i = 0; i < card.allCards.Count; i++)
         {
-            CardSaveData cursedCard = new CardSaveData
+            CardSaveData cardSaveData = new CardSaveData
             {
                 cardName = card.allCards[i].cardName,
                 weight = card.allCards[i].weight
             };
-            data.cards.Add(cursedCard);
+            data.cards.Add(cardSaveData);
         }
 
         for (int i = 0; i < tilemapManager.forts.Count; i++)
